@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds no members of its own and inherits everything from Map.
+/// </summary>
+public class CityMap : Map
+{
+
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using DG.Tweening;
+
+/// <summary>
+/// No overrides; uses all base Player effects as they are.
+/// </summary>
+public class Player07 : Player
+{
+
+}

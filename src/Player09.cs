@@ -1,0 +1,8 @@
+using UnityEngine;
+using DG.Tweening;
+/// <summary>
+/// No overrides; uses all base Player effects as they are.
+/// </summary>
+public class Player09 : Player
+{
+}

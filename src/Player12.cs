@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// No overrides; uses all base Player effects as they are.
+/// </summary>
+public class Player12 : Player
+{
+
+}

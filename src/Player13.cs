@@ -1,0 +1,9 @@
+using UnityEngine;
+using DG.Tweening;
+
+/// <summary>
+/// No overrides; uses all base Player effects as they are.
+/// </summary>
+public class Player13 : Player
+{
+}
