@@ -55,7 +55,7 @@ public class Store : GState, IGCarauselDataSource, IGCarauselDelegate
 			UpdateUI();
 
 			PlayerSkinCell playerObject= m_Carousel.GetPlayerByID(m_Index);
-			playerObject.SetUnLockMaterial(true);
+			playerObject.player.GetComponent<Player>().SetUnLockMaterial(true);
 		}, null);
 	}
 
