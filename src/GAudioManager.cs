@@ -113,6 +113,8 @@ public class GAudioManager : MonoSingleton<GAudioManager>
         m_CurrentBGMPlayerIndex = index;
         // The index must be within bgmData. Update then drives this player each frame.
         m_BGMPlayer[m_CurrentBGMPlayerIndex].Play();
+        // Update only runs while music plays, so the first step that starts a chain runs here.
+        m_BGMPlayer[m_CurrentBGMPlayerIndex].Update();
     }
 
     public void Pause()

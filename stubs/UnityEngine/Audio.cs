@@ -32,7 +32,7 @@ namespace UnityEngine
             m_Time = 0;
             m_Playing = clip != null;
             m_Paused = false;
-            if (m_Playing) Engine.Print(string.Format("audio: play {0} at volume {1:0.##}", clip.name, volume * AudioListener.volume));
+            if (m_Playing) Engine.Print("audio: play " + clip.name + (AudioListener.volume == 0 ? " (muted)" : ""));
         }
 
         public void Stop() { m_Playing = false; }
