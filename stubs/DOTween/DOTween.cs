@@ -91,7 +91,12 @@ namespace DG.Tweening
         internal override void Apply(float elapsed)
         {
             foreach (var item in m_Items)
-                if (elapsed >= item.Key && !item.Value.m_Completed) item.Value.Goto(elapsed - item.Key);
+            {
+                if (elapsed < item.Key || item.Value.m_Completed) continue;
+                // Rounding must not leave a tween short of its end when the sequence ends.
+                float local = elapsed - item.Key;
+                item.Value.Goto(local >= item.Value.m_Duration - 1e-4f ? item.Value.m_Duration : local);
+            }
         }
 
         internal override void Rewind()

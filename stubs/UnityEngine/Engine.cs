@@ -66,6 +66,12 @@ namespace UnityEngine
         {
             return s_Objects.FirstOrDefault(g => g.name == name && (includeInactive || g.activeInHierarchy));
         }
+
+        /// <summary>The active objects of that name.</summary>
+        public static GameObject[] FindAll(string name)
+        {
+            return s_Objects.Where(g => g.name == name && g.activeInHierarchy).ToArray();
+        }
         #endregion
 
         #region Loop
