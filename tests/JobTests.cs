@@ -430,11 +430,11 @@ public class JobTests
         var sprites = new[] { new Sprite(), new Sprite(), new Sprite() };
         icons.AddComponent<IconPreview>().icons = sprites;
         icons.SetActive(true);
-        Assert.Equal(3, icons.transform.childCount);
-        var last = icons.transform.GetChild(2);
-        Assert.Equal("icon2", last.name);
-        Assert.IsType<RectTransform>(last);
-        Assert.Same(sprites[2], last.GetComponent<Image>().sprite);
+        var images = icons.GetComponentsInChildren<Image>();
+        Assert.Equal(3, images.Length);
+        Assert.Equal("icon2", images[2].name);
+        Assert.IsType<RectTransform>(images[2].transform);
+        Assert.Same(sprites[2], images[2].sprite);
 
         var hideable = new GameObject("Hideable").AddComponent<HideableObject>();
         hideable.Hide();

@@ -162,8 +162,6 @@ namespace DG.Tweening
         }
     }
 
-    public enum RotateMode { Fast }
-
     public static class ShortcutExtensions
     {
         static Tweener Vector(Transform target, float duration, Func<Vector3> get, Action<Vector3> set, Vector3 end)
@@ -193,7 +191,7 @@ namespace DG.Tweening
             });
         }
 
-        public static Tweener DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
+        public static Tweener DORotate(this Transform target, Vector3 endValue, float duration)
         {
             var start = Quaternion.identity;
             var end = Quaternion.Euler(endValue);
@@ -201,12 +199,12 @@ namespace DG.Tweening
         }
 
         /// <summary>Shakes the scale randomly, less and less, and ends on the original scale.</summary>
-        public static Tweener DOShakeScale(this Transform target, float duration, float strength = 1, int vibrato = 10, float randomness = 90, bool fadeOut = true)
+        public static Tweener DOShakeScale(this Transform target, float duration, float strength, int vibrato, float randomness)
         {
             var start = Vector3.zero;
             return new Tweener(target, duration, () => start = target.localScale, t =>
             {
-                target.localScale = t >= 1 ? start : start + UnityEngine.Random.onUnitSphere * strength * (fadeOut ? 1 - t : 1);
+                target.localScale = t >= 1 ? start : start + UnityEngine.Random.onUnitSphere * strength * (1 - t);
             });
         }
 

@@ -27,7 +27,6 @@ namespace GoogleMobileAds.Api
 
     public class AdFailedToLoadEventArgs : EventArgs
     {
-        public string Message;
     }
 
     public class Reward : EventArgs
@@ -78,7 +77,7 @@ namespace GoogleMobileAds.Api
         {
             m_Loaded = !string.IsNullOrEmpty(adUnitId);
             if (m_Loaded) Raise(OnAdLoaded, EventArgs.Empty);
-            else Raise(OnAdFailedToLoad, new AdFailedToLoadEventArgs { Message = "no ad unit id" });
+            else Raise(OnAdFailedToLoad, new AdFailedToLoadEventArgs());
         }
 
         public bool IsLoaded() { return m_Loaded; }

@@ -10,9 +10,7 @@ namespace UnityEngine
     [Flags]
     public enum RigidbodyConstraints
     {
-        None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8,
-        FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64,
-        FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126
+        FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotation = 112
     }
 
     public class Rigidbody : Component
@@ -29,22 +27,20 @@ namespace UnityEngine
 
     public class Collider : Component
     {
-        public bool enabled = true;
         public bool isTrigger;
 
         internal virtual void Bounds(out Vector3 min, out Vector3 max) { min = max = transform.position; }
-        internal bool Live { get { return enabled && !m_Destroyed && gameObject.activeInHierarchy; } }
+        internal bool Live { get { return !m_Destroyed && gameObject.activeInHierarchy; } }
     }
 
     public class BoxCollider : Collider
     {
         public Vector3 size = Vector3.one;
-        public Vector3 center;
 
         internal override void Bounds(out Vector3 min, out Vector3 max)
         {
             Vector3 s = Vector3.Scale(size, transform.lossyScale);
-            Vector3 half = new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z)) * 0.5f, c = transform.TransformPoint(center);
+            Vector3 half = new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z)) * 0.5f, c = transform.position;
             min = c - half;
             max = c + half;
         }
@@ -53,12 +49,11 @@ namespace UnityEngine
     public class Collision
     {
         public GameObject gameObject;
-        public Collider collider;
     }
 
     public static class Physics
     {
-        public static Vector3 gravity = new Vector3(0, -9.81f, 0);
+        static readonly Vector3 s_Gravity = new Vector3(0, -9.81f, 0);
         static readonly HashSet<Tuple<Collider, Collider>> s_Contacts = new HashSet<Tuple<Collider, Collider>>();
 
         public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask)
@@ -87,7 +82,7 @@ namespace UnityEngine
 
         static Collider[] Colliders()
         {
-            return Engine.s_Objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Collider>()).Where(c => c.enabled).ToArray();
+            return Engine.s_Objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Collider>()).ToArray();
         }
 
         static bool Overlap(Collider a, Collider b)
@@ -107,7 +102,7 @@ namespace UnityEngine
             foreach (var body in Engine.s_Objects.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<Rigidbody>()).Where(r => r != null).ToArray())
             {
                 var t = body.transform;
-                if (!body.Frozen(RigidbodyConstraints.FreezePositionY)) body.velocity += gravity * dt;
+                if (!body.Frozen(RigidbodyConstraints.FreezePositionY)) body.velocity += s_Gravity * dt;
                 Vector3 v = body.velocity * dt;
                 if (body.Frozen(RigidbodyConstraints.FreezePositionX)) v.x = 0;
                 if (body.Frozen(RigidbodyConstraints.FreezePositionY)) v.y = 0;
@@ -147,8 +142,8 @@ namespace UnityEngine
                     }
                     else
                     {
-                        Engine.SendMessage(body.gameObject, "OnCollisionEnter", new Collision { gameObject = other.gameObject, collider = other });
-                        Engine.SendMessage(other.gameObject, "OnCollisionEnter", new Collision { gameObject = body.gameObject, collider = own });
+                        Engine.SendMessage(body.gameObject, "OnCollisionEnter", new Collision { gameObject = other.gameObject });
+                        Engine.SendMessage(other.gameObject, "OnCollisionEnter", new Collision { gameObject = body.gameObject });
                     }
                 }
             }

@@ -21,8 +21,6 @@ namespace UnityEngine
             m_Colors = new Dictionary<string, Color>(source.m_Colors);
         }
 
-        public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
-
         public Color GetColor(string name)
         {
             Color c;
@@ -34,7 +32,6 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        public bool enabled = true;
         Material m_Material;
         [NonSerialized] bool m_Instanced;
 
@@ -61,7 +58,7 @@ namespace UnityEngine
     }
 
     [Flags]
-    public enum DepthTextureMode { None = 0, Depth = 1, DepthNormals = 2, MotionVectors = 4 }
+    public enum DepthTextureMode { None = 0, Depth = 1 }
 
     public class Camera : Behaviour
     {

@@ -55,8 +55,8 @@ namespace UnityEngine
 
     public static class Application
     {
-        public static string identifier { get; set; } = "com.example.runner";
-        public static string version { get; set; } = "1.0";
+        public static string identifier { get; } = "com.example.runner";
+        public static string version { get; } = "1.0";
         public static string temporaryCachePath
         {
             get
@@ -81,7 +81,6 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static void Log(object message) { Engine.Print(Convert.ToString(message)); }
         public static void LogError(object message) { Engine.Print("Error: " + message); }
     }
 
@@ -101,7 +100,7 @@ namespace UnityEngine
         public static implicit operator LayerMask(int value) { return new LayerMask { value = value }; }
     }
 
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight }
+    public enum TextAnchor { UpperLeft, UpperRight }
 
     public class GUIStyleState
     {

@@ -4,8 +4,6 @@ namespace UnityEngine
 {
     public class AsyncOperation
     {
-        public bool isDone { get { return progress >= 1f; } }
-        public float progress { get; internal set; }
     }
 }
 
@@ -17,10 +15,8 @@ namespace UnityEngine.SceneManagement
         public static AsyncOperation LoadSceneAsync(string sceneName)
         {
             if (!Engine.HasScene(sceneName)) return null;
-            var op = new AsyncOperation();
             Engine.RequestScene(sceneName);
-            Engine.After(0, () => op.progress = 1f);
-            return op;
+            return new AsyncOperation();
         }
     }
 }

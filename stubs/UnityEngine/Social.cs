@@ -8,11 +8,8 @@ namespace UnityEngine.SocialPlatforms
 {
     public class LocalUser
     {
-        public bool authenticated { get; private set; }
-
         public void Authenticate(Action<bool> callback)
         {
-            authenticated = true;
             Engine.Print("social: signed in");
             callback(true);
         }

@@ -15,8 +15,6 @@ namespace UnityEngine
         [NonSerialized] internal readonly List<Transform> m_Children = new List<Transform>();
 
         public Transform parent { get { return m_Parent; } set { SetParent(value); } }
-        public int childCount { get { return m_Children.Count; } }
-        public Transform GetChild(int index) { return m_Children[index]; }
         internal Transform[] Children() { return m_Children.ToArray(); }
         public IEnumerator GetEnumerator() { return Children().GetEnumerator(); }
 
