@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -118,6 +119,13 @@ public class RuleTests
         Engine.Drag("Carousel", 30000f);
         Assert.True(World.Shown("Select"));
         Assert.False(carousel.dragging);
+
+        // Arrows are ignored mid-drag.
+        carousel.OnBeginDrag(new PointerEventData());
+        Engine.Click("Right");
+        Engine.Run(0.5f);
+        Assert.True(World.Shown("Select"));
+        carousel.OnEndDrag(new PointerEventData());
     }
     #endregion
 
@@ -175,6 +183,24 @@ public class RuleTests
         World.Player.transform.position += Vector3.up * 3;
         Engine.Run(1.5f);
         Assert.Equal(autoMap.maps[1]._color, fog.GetColor("_TintColor"));
+    }
+
+    [Fact]
+    public void Track_GetsJumpsAndObstaclesOnlyWithScore()
+    {
+        World.Start();
+        World.Play();
+        var autoMap = Object.FindObjectOfType<AutoMap>();
+        System.Func<int> obstacles = () => autoMap.maps.SelectMany(m => m.obstacle).Sum(o => World.Count(o.name));
+        for (int i = 0; i < 100; i++) autoMap.PreUpdateNearestCube();
+        Assert.Equal(0, obstacles());
+        Assert.Equal(0f, GameManager.instance.fogPlane.position.y);
+
+        World.Players.score = 250;
+        for (int i = 0; i < 100; i++) autoMap.PreUpdateNearestCube();
+        Engine.Run(0.6f);
+        Assert.NotEqual(0, obstacles());
+        Assert.True(GameManager.instance.fogPlane.position.y <= -1.5f);
     }
 
     [Fact]
