@@ -42,18 +42,24 @@ namespace UnityEngine
         /// <summary>Destroys every object of the current scene and builds the named one.</summary>
         public static void LoadScene(string name)
         {
+            Unload();
+            s_Scenes[name]();
+        }
+
+        /// <summary>Destroys every object, with the behaviours, coroutines and Invokes that they had.</summary>
+        static void Unload()
+        {
             foreach (var go in s_Objects.ToArray()) if (go.transform.parent == null) Object.Destroy(go);
             s_Coroutines.Clear();
             s_Timers.RemoveAll(t => t.m_Owner != null);
             s_Behaviours.Clear();
-            s_Scenes[name]();
         }
 
         /// <summary>A new world: no objects, empty prefs and log, time and random seed from the start.</summary>
         public static void Reset()
         {
-            foreach (var go in s_Objects.ToArray()) if (go.transform.parent == null) Object.Destroy(go);
-            s_Objects.Clear(); s_Behaviours.Clear(); s_Coroutines.Clear(); s_Timers.Clear();
+            Unload();
+            s_Objects.Clear(); s_Timers.Clear();
             s_PendingScene = null; s_FixedTime = 0;
             PlayerPrefs.DeleteAll(); Log.Clear(); Errors = 0; HasQuit = false;
             Time.timeScale = 1; Time.time = 0; Input.s_Escape = false;
@@ -150,16 +156,17 @@ namespace UnityEngine
         /// <summary>Clicks the active object of that name and runs a frame.</summary>
         public static bool Click(string name)
         {
-            var handlers = Handlers<IPointerClickHandler>(name);
-            foreach (var h in handlers) Guard(() => h.OnPointerClick(new PointerEventData()));
+            var go = Target<IPointerClickHandler>(name);
+            if (go != null)
+                foreach (var h in go.GetComponents<IPointerClickHandler>()) Guard(() => h.OnPointerClick(new PointerEventData()));
             Frame();
-            return handlers.Length > 0;
+            return go != null;
         }
 
         /// <summary>Drags the active object of that name by dx pixels over ten frames.</summary>
         public static bool Drag(string name, float dx)
         {
-            var go = s_Objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy && g.GetComponent<IDragHandler>() != null);
+            var go = Target<IDragHandler>(name);
             if (go == null) return false;
             foreach (var h in go.GetComponents<IBeginDragHandler>()) Guard(() => h.OnBeginDrag(new PointerEventData()));
             for (int i = 0; i < 10; i++)
@@ -172,10 +179,10 @@ namespace UnityEngine
             return true;
         }
 
-        static T[] Handlers<T>(string name)
+        /// <summary>The active object of that name that handles T.</summary>
+        static GameObject Target<T>(string name)
         {
-            var go = s_Objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy && g.GetComponent<T>() != null);
-            return go == null ? new T[0] : go.GetComponents<T>();
+            return s_Objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy && g.GetComponent<T>() != null);
         }
 
         /// <summary>Presses the back key (Escape) for one frame.</summary>
