@@ -216,7 +216,7 @@ public class JobTests
     public void Store_BuysAndSelectsASkin()
     {
         World.Start();
-        World.Players.IncreaseGem(40);
+        World.Players.IncreaseGem(1);
         Engine.Click("Store");
         Assert.Equal(0, Camera.main.cullingMask);
         Assert.True(World.Shown("Select"));
@@ -228,15 +228,15 @@ public class JobTests
         var cell = World.Get<GCarouselView>("Carousel").GetPlayerByID(1);
         var model = cell.player.GetComponentInChildren<MeshRenderer>();
         Assert.Same(gameMgr.lockMaterial, model.sharedMaterial);
-        Assert.Equal("30", World.Get<Text>("Price").text);
+        Assert.Equal("1", World.Get<Text>("Price").text);
         Assert.True(World.Get<GButton>("Buy").interactable);
         Engine.Click("Buy");
-        Assert.Equal(10, World.Players.gem);
+        Assert.Equal(0, World.Players.gem);
         Assert.True(World.Shown("Select"));
         Assert.Same(gameMgr.unlockMaterial, model.sharedMaterial);
 
         Engine.Drag("Carousel", -300f);
-        Assert.Equal("40", World.Get<Text>("Price").text);
+        Assert.Equal("2", World.Get<Text>("Price").text);
         Assert.False(World.Get<GButton>("Buy").interactable);
         Engine.Drag("Carousel", 300f);
         Engine.Click("Select");

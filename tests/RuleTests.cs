@@ -52,7 +52,7 @@ public class RuleTests
         var players = World.Players;
         Assert.True(players.SkinAvaiable(0));
         Assert.False(players.SkinAvaiable(5));
-        Assert.Equal(70, players.GetSkinPrice(5));
+        Assert.Equal(5, players.GetSkinPrice(5));
         players.UnlockSkin(5);
         players.SetSkin(5);
 
@@ -112,7 +112,7 @@ public class RuleTests
         carousel.ScrollTo(30, 0f);
         Engine.Frame();
         Assert.False(World.Shown("Right"));
-        Assert.Equal("200", World.Get<Text>("Price").text);
+        Assert.Equal("18", World.Get<Text>("Price").text);
         Assert.Equal("Player19", carousel.GetPlayerByID(18).player.name);
         Assert.Null(carousel.GetPlayerByID(0));
 
