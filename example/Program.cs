@@ -57,6 +57,7 @@ public static class Program
         var main = Engine.Find(Scenes.Main);
         var screens = UnityEngine.Object.FindObjectOfType<GStateManager>().GetComponentsInChildren<GState>().Select(s => s.name);
         var player = UnityEngine.Object.FindObjectOfType<Player>();
+        var autoMap = UnityEngine.Object.FindObjectOfType<AutoMap>();
         var buttons = main.GetComponentsInChildren<Transform>().Where(t => t.GetComponent<Button>() || t.GetComponent<GButton>())
             .Select(t => t.name + ((t.GetComponent<Button>() ? t.GetComponent<Button>().interactable : t.GetComponent<GButton>().interactable) ? "" : " (not interactable)"));
         var texts = main.GetComponentsInChildren<Text>().Select(t => t.text).Concat(GUI.labels).Where(t => t != "");
@@ -65,15 +66,14 @@ public static class Program
         return string.Format("screen: {0}\nscore {1}, best {2}, gems {3}, player {4}\nbuttons: {5}\nlabels: {6}\n{7}objects: {8}\n{9}",
             string.Join(" + ", screens), PlayerManager.instance.score, PlayerManager.instance.best, PlayerManager.instance.gem,
             player == null ? "-" : player.name + " at " + player.transform.position, string.Join(" | ", buttons), string.Join(" | ", texts),
-            player == null ? "" : Path(player) + "\n", Objects(), string.Join("", log.Select(l => "  log: " + l + "\n")));
+            player == null ? "" : Path(player, autoMap) + "\n", Objects(autoMap), string.Join("", log.Select(l => "  log: " + l + "\n")));
     }
 
     /// <summary>From the tile nearest the player, each next tile as it stands on screen: a step forward
     /// (F) or right (R), or a jump with its gap and drop, and a gem over it. Tiles still flying in
     /// end the path.</summary>
-    static string Path(Player player)
+    static string Path(Player player, AutoMap autoMap)
     {
-        var autoMap = UnityEngine.Object.FindObjectOfType<AutoMap>();
         var tiles = autoMap.maps.SelectMany(m => Engine.FindAll(m.groundCube.name)).Select(t => t.transform.position).ToList();
         var gems = Engine.FindAll(autoMap.gem.name).Select(g => g.transform.position).ToList();
         Func<Vector3, Vector3, float> flat = (a, b) => new Vector3(a.x - b.x, 0, a.z - b.z).magnitude;
@@ -99,10 +99,10 @@ public static class Program
     }
 
     /// <summary>The spawned objects in the world (not tiles or characters) by name and count.</summary>
-    static string Objects()
+    static string Objects(AutoMap autoMap)
     {
-        var tiles = UnityEngine.Object.FindObjectOfType<AutoMap>().maps.Select(m => m.groundCube.name);
-        var counts = Engine.Find("Assets", true).GetComponentsInChildren<Transform>(true).Where(t => t.parent != null && t.parent.name == "Assets")
+        var tiles = autoMap.maps.Select(m => m.groundCube.name);
+        var counts = Engine.Find("Assets", true).transform.Cast<Transform>()
             .Where(t => !t.GetComponent<Player>() && !tiles.Contains(t.name))
             .Select(t => new { t.name, count = Engine.FindAll(t.name).Length }).Where(c => c.count > 0);
         return counts.Any() ? string.Join(", ", counts.Select(c => c.name + " x" + c.count)) : "-";
