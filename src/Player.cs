@@ -249,7 +249,7 @@ public class Player : MonoBehaviour
 
     public virtual void SpawnCubeOnTurning()
     {
-        var go = MonoSingleton<GPoolManager>.instance.Spawn(cubeOnMoving);
+        var go = MonoSingleton<GPoolManager>.instance.Spawn(cubeOnTurning);
         go.transform.localScale = Vector3.one;
         go.transform.position = transform.position;
         go.transform.localEulerAngles = Vector3.zero;

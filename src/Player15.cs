@@ -9,7 +9,7 @@ public class Player15 : Player
     /// </summary>
     public override void SpawnCubeOnTurning()
     {
-        var go = MonoSingleton<GPoolManager>.instance.Spawn(cubeOnMoving);
+        var go = MonoSingleton<GPoolManager>.instance.Spawn(cubeOnTurning);
         go.transform.localScale = Vector3.one;
         go.transform.position = transform.position;
     }
