@@ -26,6 +26,10 @@ public class GAudioManager : MonoSingleton<GAudioManager>
     IGBGMPlayer[] m_BGMPlayer;
     int m_CurrentBGMPlayerIndex;
     bool m_IsMute;
+    /// <summary>
+    /// Set by Pause and Stop, cleared by PlayBGM and Resume.
+    /// </summary>
+    bool m_IsPaused;
     #endregion
 
     #region Constructors
@@ -111,14 +115,14 @@ public class GAudioManager : MonoSingleton<GAudioManager>
     public void PlayBGM(int index)
     {
         m_CurrentBGMPlayerIndex = index;
+        m_IsPaused = false;
         // The index must be within bgmData. Update then drives this player each frame.
         m_BGMPlayer[m_CurrentBGMPlayerIndex].Play();
-        // Update only runs while music plays, so the first step that starts a chain runs here.
-        m_BGMPlayer[m_CurrentBGMPlayerIndex].Update();
     }
 
     public void Pause()
     {
+        m_IsPaused = true;
         // Fades the audible BGM source over half a second and only then pauses it, so it doesn't
         // cut out abruptly.
         m_BGM.FadeTo(0, 0.5f, () =>
@@ -129,6 +133,7 @@ public class GAudioManager : MonoSingleton<GAudioManager>
 
     public void Stop()
     {
+        m_IsPaused = true;
         m_BGM.FadeTo(0, 0.5f, () =>
         {
             m_BGM.Stop();
@@ -137,6 +142,7 @@ public class GAudioManager : MonoSingleton<GAudioManager>
 
     public void Resume()
     {
+        m_IsPaused = false;
         // Unpauses before fading back to full volume so the fade can be heard.
         m_BGM.UnPause();
         m_BGM.FadeTo(1, 0.5f);
@@ -144,9 +150,9 @@ public class GAudioManager : MonoSingleton<GAudioManager>
 
     public void Update()
     {
-        // Players only tick while a BGM source is playing, so a paused or stopped track doesn't
-        // advance the chain timer.
-        if (m_CurrentBGMPlayerIndex != -1 && m_BGM.isPlaying)
+        // Players don't tick while the BGM is paused or stopped, so the chain timer holds; a clip
+        // that ends on its own still moves the chain on.
+        if (m_CurrentBGMPlayerIndex != -1 && !m_IsPaused)
         {
             var player = m_BGMPlayer[m_CurrentBGMPlayerIndex];
             player.Update();

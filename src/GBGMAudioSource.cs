@@ -55,6 +55,7 @@ public class GBGMAudioSource : MonoBehaviour
 
     public void PlayDirect(AudioClip clip)
     {
+        StopAllCoroutines(); // Stop all fade
         m_First.Stop();
         m_Second.Stop();
 

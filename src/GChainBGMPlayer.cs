@@ -22,8 +22,8 @@ public class GChainBGMPlayer : IGBGMPlayer
 
     int m_CurrentIndex;
     /// <summary>
-    /// Counts down in unscaled seconds, so time-scale changes don't stretch a track. It only ticks
-    /// while GAudioManager sees the source playing.
+    /// Counts down in unscaled seconds, so time-scale changes don't stretch a track. It holds while
+    /// GAudioManager's music is paused or stopped.
     /// </summary>
     float m_Timer;
     #endregion
@@ -46,11 +46,11 @@ public class GChainBGMPlayer : IGBGMPlayer
 
         if (randomIndexWhenPlay)
         {
-            m_CurrentIndex = Random.Range(0, clips.Length - 1);
+            m_CurrentIndex = Random.Range(0, clips.Length);
         }
         else
         {
-            m_CurrentIndex = 0;
+            m_CurrentIndex = clips.Length - 1;
         }
     }
 

@@ -47,7 +47,7 @@ public class GRandomBGMPlayer : IGBGMPlayer
     #region Methods
     AudioClip RandomClip()
     {
-        var randomIndex = Random.Range(0, clips.Length - 1);
+        var randomIndex = Random.Range(0, clips.Length);
         // With more than one clip, a repeat of the last pick steps to the next index and wraps: 3
         // clips, last 2, drawn 2 gives 0.
         if (clips.Length > 1 && randomIndex == m_LastIndex)

@@ -1,6 +1,6 @@
 /// <summary>
-/// A BGM player that GAudioManager drives: Play starts it, Update runs every frame while music
-/// plays.
+/// A BGM player that GAudioManager drives: Play starts it, Update runs every frame unless the
+/// music is paused or stopped.
 /// </summary>
 public interface IGBGMPlayer
 {

@@ -41,10 +41,14 @@ public class JobTests
         Assert.InRange(player.position.z, 16f, 20f);
         Assert.Contains(Engine.FindAll("GroundForest"), g => g.transform.position.x > 1f);
 
+        var turn = new GameObject("Turn");
+        turn.SetActive(false);
+        World.Player.cubeOnTurning = turn;
         Engine.Log.Clear();
         Engine.Click("Tap");
         Engine.Run(0.3f);
         Assert.Equal(1, World.Players.score);
+        Assert.Equal(1, World.Count("Turn"));
         Assert.True(World.Logged("haptic LightImpact"));
         Assert.True(player.position.x > 2f);
 
@@ -307,14 +311,15 @@ public class JobTests
     public void Music_ChainMovesOnWhenAClipEndsWithACrossFade()
     {
         World.Start();
-        Assert.True(World.Logged("audio: play Theme2"));
+        Assert.True(World.Logged("audio: play Theme1"));
+        Assert.False(World.Logged("audio: play Theme2"));
         var first = World.Get<AudioSource>("First");
         var second = World.Get<AudioSource>("Second");
         Engine.Run(0.1f);
         Assert.Equal(1f, first.volume);
         Engine.Log.Clear();
         Engine.Run(20.2f);
-        Assert.True(World.Logged("audio: play Theme1"));
+        Assert.True(World.Logged("audio: play Theme2"));
         Assert.Equal(1f, second.volume);
         Assert.False(first.isPlaying);
         World.NoErrors();

@@ -305,6 +305,9 @@ public class RuleTests
         audio.Stop();
         Engine.Run(0.6f);
         Assert.False(bgm.isPlaying);
+        audio.PlayBGM(0);
+        Engine.Run(0.1f);
+        Assert.True(bgm.isPlaying);
         World.NoErrors();
     }
     #endregion

@@ -18,11 +18,9 @@ namespace UnityEngine
         public static float volume = 1f;
     }
 
-    /// <summary>Plays for its clip's length and the output latency after it.</summary>
+    /// <summary>Plays for its clip's length.</summary>
     public class AudioSource : Behaviour
     {
-        const float k_Latency = 0.05f;
-
         public AudioClip clip;
         public float volume = 1f;
         float m_Time;
@@ -51,7 +49,7 @@ namespace UnityEngine
         {
             if (!isPlaying) return;
             m_Time += Time.unscaledDeltaTime;
-            if (m_Time >= clip.length + k_Latency) m_Playing = false;
+            if (m_Time >= clip.length) m_Playing = false;
         }
     }
 
