@@ -28,9 +28,9 @@ public class AutoMap : MonoBehaviour
 	// Use this for initialization
 	void Start ()
     {
-        maxCube = 15;
+        maxCube = Constants.MAX_GROUND_CUBE;
         groundCubes = new GameObject[maxCube];
-        groundCubeWidth = 2f;
+        groundCubeWidth = Constants.GROUND_CUBE_WIDTH;
         ResetPositionOfArrCube();
 	}
 
@@ -74,7 +74,7 @@ public class AutoMap : MonoBehaviour
         count++;
         // Every 41 recycled tiles the theme advances and wraps over maps, so maps must not be
         // empty.
-        if (count > 40)
+        if (count > Constants.NUMBER_OF_CUBE_TO_CHANGE_ENVIROMENT)
         {
             count = 0;
             lootCount++;
@@ -84,7 +84,7 @@ public class AutoMap : MonoBehaviour
         }
         // Random.value never exceeds 1.1, so this jump branch only runs after a theme change or on
         // the first turn, and never before score 11.
-        if ((UnityEngine.Random.value > 1.1f || isChangeMap || turnCount == 1) && turnCount != 0 && MonoSingleton<PlayerManager>.instance.score > 10)
+        if ((UnityEngine.Random.value > Constants.PERCENT_DONT_MAKE_EMTY_SPACE || isChangeMap || turnCount == 1) && turnCount != 0 && MonoSingleton<PlayerManager>.instance.score > 10)
         {
             isChangeMap = false;
             gameMgr.UpdateFogLaneHeight();
@@ -97,7 +97,7 @@ public class AutoMap : MonoBehaviour
                 }
                 // A jump gap of 7 units forward and 1.5 down; later tiles stay at the lower
                 // height.
-                farestCubePos += Vector3.forward * groundCubeWidth * 3.5f - Vector3.up * 1.5f;
+                farestCubePos += Vector3.forward * groundCubeWidth * Constants.GROUND_CUBE_OFFSET_X - Vector3.up * Constants.GROUND_CUBE_OFFSET_Y;
             }
             else
             {
@@ -106,7 +106,7 @@ public class AutoMap : MonoBehaviour
                     OnTurnAction();
                     isForward = false;
                 }
-                farestCubePos += Vector3.right * groundCubeWidth * 3.5f - Vector3.up * 1.5f;
+                farestCubePos += Vector3.right * groundCubeWidth * Constants.GROUND_CUBE_OFFSET_X - Vector3.up * Constants.GROUND_CUBE_OFFSET_Y;
             }
         }
         else if (UnityEngine.Random.value > 0.6f && turnCount != 0)//crossing
@@ -117,12 +117,12 @@ public class AutoMap : MonoBehaviour
                 isForward = true;
                 // Obstacle chance grows with score: at 125 it is 0.5, and from 250 on it is
                 // certain.
-                if (UnityEngine.Random.value > 1f - MonoSingleton<PlayerManager>.instance.score / 250f)//put obstacle for changing direction.
+                if (UnityEngine.Random.value > 1f - (float)MonoSingleton<PlayerManager>.instance.score / Constants.SCORE_TO_MAX_LEVEL)//put obstacle for changing direction.
                 {
                     maps[currentMap].PutObstacle(farestCubePos + Vector3.right * groundCubeWidth, new Vector3(0, 0, 0));
                 }
             }
-            else if (UnityEngine.Random.value > 1f - MonoSingleton<PlayerManager>.instance.score / 250f && UnityEngine.Random.value > 0.9f)
+            else if (UnityEngine.Random.value > 1f - (float)MonoSingleton<PlayerManager>.instance.score / Constants.SCORE_TO_MAX_LEVEL && UnityEngine.Random.value > 0.9f)
             {
                 maps[currentMap].PutObstacleByWay(farestCubePos, new Vector3(0, 0, 0), Vector3.right * groundCubeWidth);
             }
@@ -134,12 +134,12 @@ public class AutoMap : MonoBehaviour
             {
                 OnTurnAction();
                 isForward = false;
-                if (UnityEngine.Random.value > 1f - MonoSingleton<PlayerManager>.instance.score / 250f)//put regular obstacle
+                if (UnityEngine.Random.value > 1f - (float)MonoSingleton<PlayerManager>.instance.score / Constants.SCORE_TO_MAX_LEVEL)//put regular obstacle
                 {
                     maps[currentMap].PutObstacle(farestCubePos + Vector3.forward * groundCubeWidth, new Vector3(0, 90f, 0));
                 }
             }
-            else if (UnityEngine.Random.value > 1f - MonoSingleton<PlayerManager>.instance.score / 250f && UnityEngine.Random.value > 0.9f)
+            else if (UnityEngine.Random.value > 1f - (float)MonoSingleton<PlayerManager>.instance.score / Constants.SCORE_TO_MAX_LEVEL && UnityEngine.Random.value > 0.9f)
             {
                 maps[currentMap].PutObstacleByWay(farestCubePos, new Vector3(0, 90f, 0), Vector3.forward * groundCubeWidth);
             }

@@ -9,7 +9,7 @@ public class Decoration : MonoBehaviour
         // Each enable starts a new sequence: wait 5 s, shrink to zero over 0.3 s, then return to
         // the pool.
         Sequence mySequence = DOTween.Sequence();
-        mySequence.AppendInterval(5)
+        mySequence.AppendInterval(Constants.ALIVE_TIME_FOR_MAP_ELEMENT)
             .Append(transform.DOScale(Vector3.zero, 0.3f).OnComplete(() =>
             {
                 DisableCube();

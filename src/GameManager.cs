@@ -257,7 +257,7 @@ public class GameManager : MonoSingleton<GameManager>
                 {
                     cmTrans.m_FollowOffset = Vector3.Lerp(currentFollowOffsetGame, followOffsetGame, percent);
 
-                }, 0, 1, 2).OnComplete(() =>
+                }, 0, 1, Constants.CHANGE_VIEW_DURATION).OnComplete(() =>
                 {
                     currentFollowOffsetGame = cmTrans.m_FollowOffset;
                 });
@@ -267,7 +267,7 @@ public class GameManager : MonoSingleton<GameManager>
                 {
                     cmTrans.m_FollowOffset = Vector3.Lerp(currentFollowOffsetGame, followOffsetGame_01, percent);
 
-                }, 0, 1, 2).OnComplete(() =>
+                }, 0, 1, Constants.CHANGE_VIEW_DURATION).OnComplete(() =>
                 {
                     currentFollowOffsetGame = cmTrans.m_FollowOffset;
                 });
@@ -297,7 +297,7 @@ public class GameManager : MonoSingleton<GameManager>
     public void UpdateFogLaneHeight()
     {
         // Each call lowers the fog, and the death limit with it, by 1.5 units.
-        currentFogHeight -= 1.5f;
+        currentFogHeight -= Constants.GROUND_CUBE_OFFSET_Y;
         TweenFogLanePosY();
     }
 

@@ -43,9 +43,9 @@ public class Player : MonoBehaviour
         isOnGround = false;
         isPerformOnairAction = false;
 
-        distFromGround =0.6f;
+        distFromGround = Constants.DISTANCE_FROM_GROUND;
         direction = transform.forward;
-        speed =8f; ;
+        speed = Constants.DEFAULT_PLAYER_SPEED;
 
         // Init runs after the defaults above, so a subclass can override them there.
         Init();
