@@ -207,9 +207,8 @@ public class GAdManager : MonoSingleton<GAdManager>
         if (!m_InterstitialView.IsLoaded() || isRemoveAd)
             return;
 
-        var player = GTracker.deadCount;
         // With the default of 0, any deadCount of 1 or more passes.
-        if(player <= m_ShowInterstitialAfterPlayerDie)
+        if(GTracker.deadCount <= m_ShowInterstitialAfterPlayerDie)
             return;
 
         m_InterstitialCounter++;

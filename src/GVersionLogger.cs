@@ -29,7 +29,7 @@ public class GVersionLogger : MonoBehaviour
         style.normal.textColor = new Color(0.0f, 0.0f, 0.5f, 1);
 
         // getting the version
-        var text = Application.version.ToString();
+        var text = Application.version;
 
         // draw version on the corner on screen
         GUI.Label(rect, text, style);

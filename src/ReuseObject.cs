@@ -8,7 +8,7 @@ public class ReuseObject : MonoBehaviour
     {        
         // Shrinks after 2 s and then returns to the pool. Unlike Decoration, this sequence has no
         // id.
-        var s = DOTween.Sequence()
+        DOTween.Sequence()
           .AppendInterval(Constants.ALIVE_TIME_FOR_CHARACTER_EMLEMNT)
           .Append(transform.DOScale(Vector3.zero, 0.3f).OnComplete(() =>
           {

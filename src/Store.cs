@@ -86,20 +86,17 @@ public class Store : GState, IGCarauselDataSource, IGCarauselDelegate
 	public void ClearCell(GCarouselView carousel, GCarouselViewCell cell)
 	{
 		// The carousel must only hand out PlayerSkinCell cells, or this cast throws.
-		PlayerSkinCell custome = (PlayerSkinCell)cell;
-		custome.RemovePlayer();
+		((PlayerSkinCell)cell).RemovePlayer();
 	}
 
 	public void UpdateCellPosition(GCarouselView carousel, GCarouselViewCell cell, float pos)
 	{
-		PlayerSkinCell custome = (PlayerSkinCell)cell;
-		custome.AnimateToPosition(pos);
+		((PlayerSkinCell)cell).AnimateToPosition(pos);
 	}
 
 	public void UpdateCellContent(GCarouselView carousel, GCarouselViewCell cell, int index)
 	{
-		PlayerSkinCell custome = (PlayerSkinCell)cell;
-		custome.CheckAndSpawnPlayer(index);
+		((PlayerSkinCell)cell).CheckAndSpawnPlayer(index);
 	}
 
 	public void OnCenterIndexChange(GCarouselView carousel, int index)
