@@ -19,7 +19,7 @@ public class AutoMap : MonoBehaviour
     private float groundCubeWidth;
     private int turnCount = 0;
     private int count = 0;
-    private int lootCount = 0;
+    private int loopCount = 0;
     private bool isForward;
     private int currentMap = 0;
     private bool isChangeMap = false;
@@ -55,7 +55,7 @@ public class AutoMap : MonoBehaviour
         turnCount = 0;
         currentMap = 0;
         count = 0;
-        lootCount = 0;
+        loopCount = 0;
 		isForward = true;
         for (int i = 0; i < maxCube; i++)
 		{
@@ -77,7 +77,7 @@ public class AutoMap : MonoBehaviour
         if (count > Constants.NUMBER_OF_CUBE_TO_CHANGE_ENVIROMENT)
         {
             count = 0;
-            lootCount++;
+            loopCount++;
             currentMap = (currentMap + 1) % maps.Length;
             gameMgr.PrepairChangeMap();
             isChangeMap = true;
@@ -174,9 +174,9 @@ public class AutoMap : MonoBehaviour
         }));
 
         groundCubes[currentNearestCube] = GPoolManager.instance.Spawn(maps[currentMap].groundCube);
-        // lootCount picks how the new tile flies in, so each theme change brings a different entry
+        // loopCount picks how the new tile flies in, so each theme change brings a different entry
         // animation.
-        switch (lootCount % 5)
+        switch (loopCount % 5)
         {
             case 1:
                 groundCubes[currentNearestCube].transform.position = farestCubePos - Vector3.up * 5f;

@@ -113,11 +113,11 @@ public class Player : MonoBehaviour
     /// </summary>
     public bool Move()
     {
-        bool isMergeObject = false;
+        bool isLanded = false;
 
         if (!isAlive)
         {
-            return isMergeObject;
+            return isLanded;
         }
 
         if (!isStarted)
@@ -160,7 +160,7 @@ public class Player : MonoBehaviour
             if(onAirTime > 0.2f)
             {
                 Land();
-                isMergeObject = true;
+                isLanded = true;
             }
 
             // Distance also builds up in the air, so the first grounded step after a long flight
@@ -173,7 +173,7 @@ public class Player : MonoBehaviour
 
             onAirTime = 0f;
         }
-        return isMergeObject;
+        return isLanded;
     }
 
     bool IsOnGround()

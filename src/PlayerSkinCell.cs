@@ -10,7 +10,7 @@ public class PlayerSkinCell : GCarouselViewCell {
 	/// <summary>
 	/// Hashed once for all cells so Play avoids a string lookup.
 	/// </summary>
-	static int s_ScrollStateHas = Animator.StringToHash ("Scroll");
+	static int s_ScrollStateHash = Animator.StringToHash ("Scroll");
 
 	private Animator m_Animator;
 	private bool m_IsApplicationClose;
@@ -36,7 +36,7 @@ public class PlayerSkinCell : GCarouselViewCell {
 	/// that pose.
 	/// </summary>
 	public void AnimateToPosition (float pos) {
-		m_Animator.Play (s_ScrollStateHas, -1, pos);
+		m_Animator.Play (s_ScrollStateHash, -1, pos);
 		m_Animator.speed = 0;
 	}
 
