@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// One test a job of shared/JOBS.md, through the scene that the start builds.
+/// One test a job that the game offers, through the scene that the start builds.
 /// </summary>
 public class JobTests
 {
